@@ -15,7 +15,7 @@ public class RetryCounter : MonoBehaviour {
 
 	void Start () {
 		// Caches the "ItemStore" interstitial early so the first retry can show it.
-		ChartboostAndroid.init( "YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE", true );
+		ChartboostAndroid.init( chartboostAPPID, chartboostAPPSignature, true );
 		ChartboostAndroid.setImpressionsUseActivities(true);
 		ChartboostAndroid.cacheInterstitial( "ItemStore" );
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour {
+
+	public GameManager manager;
+
+	//the player died, so the game is over
+	public void Kill () {
+		manager.GameOverMenu(true);
+	}
+}
