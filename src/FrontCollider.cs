@@ -15,7 +15,7 @@ public class FrontCollider : MonoBehaviour {
 		//if the player's front hit something...
 		if (hit.gameObject.tag == "floor" || hit.gameObject.tag == "hazard") {
 
-			//name the game OVER!
+			//call the game OVER!
 			player.Kill();
 		}
 	}
