@@ -143,7 +143,7 @@ namespace UnityEngine {
 				Send(b, "Start");
 			}
 			foreach (var method in new[] { "FixedUpdate", "Update" })
-				foreach (var b in Behaviours().Where(b => b.enabled && b.started)) if (Live(b)) Send(b, method);
+				foreach (var b in Behaviours().Where(b => b.enabled && b.started && Live(b))) Send(b, method);
 			var due = routines.Where(r => Time.time >= r.at).ToList();
 			routines.RemoveAll(due.Contains);
 			due.Where(r => Live(r.owner)).ToList().ForEach(r => Step(r.owner, r.routine));
